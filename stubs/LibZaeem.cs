@@ -211,7 +211,7 @@ namespace LibZaeem
         public void Open()
         {
             bool isNew = !File.Exists(file);
-            connection = new SqliteConnection("Data Source=" + file);
+            connection = new SqliteConnection("Data Source=" + Path.GetFullPath(file));
             connection.Open();
             if (isNew)
             {
