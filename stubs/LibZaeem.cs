@@ -109,7 +109,7 @@ namespace LibZaeem
 
         public static DateTime calendar_date_format(string text, string pattern)
         {
-            return DateTime.ParseExact(text, pattern, CultureInfo.InvariantCulture);
+            return DateTime.ParseExact(text, pattern, CultureInfo.CurrentCulture);
         }
 
         public static int current_year
