@@ -23,6 +23,7 @@ namespace ECManager
     {
         static StockItemListCtrl Item;
         static string DoseUnits;
+        static int SerialLabels;
 
         public static void PrintLabelMedicine(StockItemListCtrl item, string doseUnits)
         {
@@ -49,6 +50,7 @@ namespace ECManager
         public static void PrintLabelSerial(StockItemListCtrl item, int qty)
         {
             Item = item;
+            SerialLabels = qty;
 
             PrintDocument p = Z.pr_document_new();
             if (Z.pr_print_dialog_show(p) == false) return;
@@ -70,6 +72,9 @@ namespace ECManager
             SolidBrush sb = new SolidBrush(Color.Black);
             Font fp = new Font(FontFamily.GenericSansSerif, 12, FontStyle.Bold);
             e.Graphics.DrawString(Item.Id, fp, sb, 10, 10);
+            sb.Dispose(); fp.Dispose();
+            // One label a page; a quantity of 0 or 1 prints one.
+            e.HasMorePages = --SerialLabels > 0;
         }
 
         private static void LabelMedicine(object sender, PrintPageEventArgs e)
@@ -105,6 +110,7 @@ namespace ECManager
 
             e.Graphics.DrawString("  RIVERBEND COMMUNITY       ", fp, sb, 10, 138);
             e.Graphics.DrawString("   PAEDIATRIC CENTRE        ", fp, sb, 10, 154);
+            sb.Dispose(); fp.Dispose(); fp2.Dispose();
         }
 
         /// <summary>

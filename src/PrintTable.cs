@@ -67,7 +67,7 @@ namespace ECManager
 				if (!string.IsNullOrEmpty(title)) {
 					result = result + DrawRowLine('-');
 					int hlen = result.Length;
-					// hlen includes the newline. Columns of width 10 and 5 give hlen 17, so the
+					// hlen includes the newline. Columns of width 9 and 5 give hlen 17, so the
 					// title "Stock" is preceded by 8 - 2 = 6 spaces.
 					result = result + DrawChar(' ', hlen / 2 - title.Length / 2) + title + "\n";
 				}
@@ -80,7 +80,7 @@ namespace ECManager
 				foreach (Row row in Rows) {
 					result = result + DrawRow(row);
 				}
-				result = result + "\n" + DrawRowLine('-');
+				result = result + DrawRowLine('-');
 
 				return result;
 			}
@@ -110,7 +110,7 @@ namespace ECManager
 				foreach (Column col in Columns) {
 					result = result + DrawCell(col, row);
 				}
-				return result;
+				return result + "\n";
 			}
 
 			private string DrawCell(Column col, Row row) {

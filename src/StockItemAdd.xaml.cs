@@ -94,8 +94,9 @@ namespace ECManager
 
 		private void buttonUpdate_Click(object sender, System.Windows.RoutedEventArgs e)
 		{
-			// Nothing is saved until a product is chosen and a batch number is entered.
-			if (pi.DrugName == "" || textBoxBN.Text == "") {
+			// Nothing is saved until a product is chosen, a batch number is entered and an expiry
+			// date is picked.
+			if (pi.DrugName == "" || textBoxBN.Text == "" || datePickerExpiry.SelectedDate == null) {
 				return;
 			}
 
@@ -129,6 +130,9 @@ namespace ECManager
 					si.Open(rows[0]["Id"].ToString());
 					si.StockAdd(containers, doseunits);
 					si.Save();
+				} else {
+					// Declining saves nothing, and the window stays open.
+					return;
 				}
 
 			} else {
@@ -151,6 +155,8 @@ namespace ECManager
 			output.ExpiryDate = si.ExpiryDate;
 			output.BatchNumber = si.BatchNumber;
 			output.Category = si.Category;
+			output.Containers = si.Containers;
+			output.DoseUnits = si.DoseUnits;
 			output.DateAdded = si.DateAdded;
 			Close();
 

@@ -121,11 +121,12 @@ namespace ECManager
         }
 
         /// <summary>
-        /// Nothing is saved unless the product has a name and a batch number is entered.
+        /// Nothing is saved unless the product has a name, a batch number is entered and an expiry
+        /// date is picked.
         /// </summary>
         private void buttonUpdate_Click(object sender, RoutedEventArgs e)
         {
-            if (string.IsNullOrEmpty(pi.DrugName) || string.IsNullOrEmpty(textBoxBN.Text)) return;
+            if (string.IsNullOrEmpty(pi.DrugName) || string.IsNullOrEmpty(textBoxBN.Text) || datePickerExpiry.SelectedDate == null) return;
 
             int containers = 0;
             int doseUnits = 0;
@@ -156,7 +157,8 @@ namespace ECManager
             // Update Stock item with new amounts
             si.ExpiryDate = datePickerExpiry.SelectedDate.Value.ToString("yyyy/MM/dd");
             si.BatchNumber = textBoxBN.Text;
-            si.StockAdjust (containers,doseUnits);
+            // The unit that was not chosen keeps the batch's count, as it keeps the product's.
+            si.StockAdjust ((bool)radioButtonContainers.IsChecked ? containers : si.Containers, (bool)radioButtonDoseUnits.IsChecked ? doseUnits : si.DoseUnits);
             si.Save();
 
             // output information
@@ -215,10 +217,14 @@ namespace ECManager
                         gp.Clear(System.Drawing.Color.White);
                         gp.DrawImage(bmp1, 0, 0, bmp1.Width, bmp1.Height);
                         System.Drawing.StringFormat format = new System.Drawing.StringFormat();
+                        System.Drawing.Font font = new System.Drawing.Font("Arial", 12);
                         format.Alignment = System.Drawing.StringAlignment.Center;
-                        gp.DrawString(si.ProductDescription, new System.Drawing.Font("Arial", 12), System.Drawing.Brushes.Black, bmp1.Width / 2, bmp1.Height, format);
+                        gp.DrawString(si.ProductDescription, font, System.Drawing.Brushes.Black, bmp1.Width / 2, bmp1.Height, format);
                         gp.Flush();
+                        font.Dispose();
+                        format.Dispose();
                     }
+                    bmp1.Dispose();
                 }
                 catch (Exception exec)
                 {

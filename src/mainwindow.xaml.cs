@@ -331,6 +331,11 @@ namespace ECManager
                     }
                 }
 
+                if (ril.Count == 0 && rils.Count == 0)
+                {
+                    Z.show_message("There are currently no expired or short date stock in the database.");
+                    return;
+                }
 
                 //design the report.
                 //define table columns.
@@ -401,8 +406,10 @@ namespace ECManager
             int chars = 0;
             int lines = 0;
 
-            ev.Graphics.MeasureString(stringToPrint, new System.Drawing.Font("Lucida Console", 8), ev.MarginBounds.Size, System.Drawing.StringFormat.GenericTypographic, out chars, out lines);
-            ev.Graphics.DrawString(stringToPrint, new System.Drawing.Font("Lucida Console", 8), System.Drawing.Brushes.Black, ev.MarginBounds, System.Drawing.StringFormat.GenericTypographic);
+            System.Drawing.Font font = new System.Drawing.Font("Lucida Console", 8);
+            ev.Graphics.MeasureString(stringToPrint, font, ev.MarginBounds.Size, System.Drawing.StringFormat.GenericTypographic, out chars, out lines);
+            ev.Graphics.DrawString(stringToPrint, font, System.Drawing.Brushes.Black, ev.MarginBounds, System.Drawing.StringFormat.GenericTypographic);
+            font.Dispose();
 
             stringToPrint = stringToPrint.Substring(chars);
             ev.HasMorePages = stringToPrint.Length > 0;

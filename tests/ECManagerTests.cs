@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Threading.Tasks;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -75,6 +76,11 @@ namespace ECManager.Tests
         {
             Assert.Equal("1PAR", SavedProduct("Paracetamol").Id);
             Assert.Equal("2PAR", SavedProduct("PARACETAMOL").Id);
+
+            // A name with fewer than three letters takes the letters it has.
+            Task<string> shortName = Task.Run(() => SavedProduct("O2").Id);
+            Assert.True(shortName.Wait(10000));
+            Assert.Equal("1O", shortName.Result);
         }
 
         [Fact]
@@ -176,8 +182,8 @@ namespace ECManager.Tests
             Assert.Equal(
                 line + "      Stock\n" +
                 line + "Descript  Expi  \n" + line +
-                "Paraceta  1234  " + "Aspirin   1     " +
-                "\n" + line,
+                "Paraceta  1234  \n" +
+                "Aspirin   1     \n" + line,
                 table.DrawTable("Stock", true));
         }
     }
