@@ -161,11 +161,12 @@ namespace ECManager
 			db.Open();
 				int i = 1;
 				string id = "";
+				string code = LegalCodeName(DrugName);
 				while (true) {
 					// The Id is a counter followed by the first three letters of the name, or all of
 					// them when there are fewer. For example, "Paracetamol" gives 1PAR, or 2PAR if
 					// 1PAR is taken, and "O2" gives 1O.
-					id = i + Z.string_copy(LegalCodeName(DrugName), 0, Math.Min(LegalCodeName(DrugName).Length, 3));
+					id = i + Z.string_copy(code, 0, Math.Min(code.Length, 3));
 					if (db.SelectRow("ProductItem", "Id", id) == null) {
 						break;
 					}
