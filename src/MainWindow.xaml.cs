@@ -74,8 +74,7 @@ namespace ECManager
             {
                 using (WebClient client = new WebClient())
                 {
-                    System.UriTypeConverter converter = new System.UriTypeConverter();
-                    int onlineVersionNumber = Z.toInt(client.DownloadString((Uri)converter.ConvertFromString("http://updates.example/ecmanver.txt")));
+                    int onlineVersionNumber = Z.toInt(client.DownloadString("http://updates.example/ecmanver.txt"));
                     int currentVersionNumber = Z.toInt(Z.ini_value_read("ecman.ini", "SETTINGS", "Version"));
                     // check the version numbers.
                     if (onlineVersionNumber > currentVersionNumber)
@@ -131,8 +130,8 @@ namespace ECManager
                         DateAdded = Items[i]["DateAdded"].ToString(),
                         Containers = Z.toInt(Items[i]["Containers"].ToString()),
                         DoseUnits = Z.toInt(Items[i]["DoseUnits"].ToString()),
-                        IsExpired = exp <= DateTime.Today ? true : false, //expired if the expiry date is less than or equal today's date.
-                        IsShortDated = exp > DateTime.Today && exp <= DateTime.Today.AddMonths(3) ? true : false //short dated if the expiry date is greater than today and less than or equal three months from today.
+                        IsExpired = exp <= DateTime.Today, //expired if the expiry date is less than or equal today's date.
+                        IsShortDated = exp > DateTime.Today && exp <= DateTime.Today.AddMonths(3) //short dated if the expiry date is greater than today and less than or equal three months from today.
                     });
                 }
             }
@@ -354,11 +353,10 @@ namespace ECManager
                 //add products for expired.
                 foreach (reportItem item in ril)
                 {
-                    reportItem ritem = item;
                     reportTable.Rows.Add(new PrintTable.Row
                     {
                         Cells = new List<string> 
-                { ritem.ProductDescription, ritem.ExpiryDate, ritem.BatchNumber, ritem.Containers.ToString(), ritem.DoseUnits.ToString() }
+                { item.ProductDescription, item.ExpiryDate, item.BatchNumber, item.Containers.ToString(), item.DoseUnits.ToString() }
                     });
                 }
 
@@ -370,11 +368,10 @@ namespace ECManager
                 //add products for short dated.
                 foreach (reportItem item in rils)
                 {
-                    reportItem ritem = item;
                     reportTableSd.Rows.Add(new PrintTable.Row
                     {
                         Cells = new List<string> 
-                { ritem.ProductDescription, ritem.ExpiryDate, ritem.BatchNumber, ritem.Containers.ToString(), ritem.DoseUnits.ToString() }
+                { item.ProductDescription, item.ExpiryDate, item.BatchNumber, item.Containers.ToString(), item.DoseUnits.ToString() }
                     });
                 }
 

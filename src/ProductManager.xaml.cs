@@ -93,10 +93,10 @@ namespace ECManager
 
         private void buttonEdit_Click(object sender, RoutedEventArgs e)
         {
-            ProductItemListCtrl var = (ProductItemListCtrl)listView1.SelectedItem;
-            if(var != null)
+            ProductItemListCtrl selected = (ProductItemListCtrl)listView1.SelectedItem;
+            if(selected != null)
             {
-                ProductItemListCtrl ret = ProductItemAddDialog.ShowDialog(var.Id);
+                ProductItemListCtrl ret = ProductItemAddDialog.ShowDialog(selected.Id);
                 if (!string.IsNullOrEmpty(ret.Id))
                 {
                     ReadDataBase("SELECT * FROM ProductItem ORDER BY DrugName, Strength, DosageForm, PackSize ASC");

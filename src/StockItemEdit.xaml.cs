@@ -226,9 +226,9 @@ namespace ECManager
                     }
                     bmp1.Dispose();
                 }
-                catch (Exception exec)
+                catch (Exception ex)
                 {
-                    Z.exception_handler(exec);
+                    Z.exception_handler(ex);
                 }
 
                 BitmapImage bitmapImage = new BitmapImage();
